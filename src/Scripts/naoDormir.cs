@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class naoDormir : MonoBehaviour {
+
+	void Start () {
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
+	}
+
+	void Update () {
+	}
+}
