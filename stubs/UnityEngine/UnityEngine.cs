@@ -282,6 +282,7 @@ namespace UnityEngine
 			}
 			set { atual = value; instancia = false; }
 		}
+		public Material sharedMaterial => atual;
 	}
 
 	public class Sprite : Object { }
