@@ -165,11 +165,11 @@ public class Cena {
 			slider.value = numero(1);
 			break;
 		case "girar":
-			Toques(new Touch(), new Touch { fingerId = 1, phase = TouchPhase.Moved, deltaPosition = new Vector2(numero(1), numero(2)) });
+			Toques(new Touch(), new Touch { phase = TouchPhase.Moved, deltaPosition = new Vector2(numero(1), numero(2)) });
 			break;
 		case "pinçar":
-			Toques(new Touch(), new Touch { fingerId = 1 }, new Touch { fingerId = 2, position = new Vector2(numero(1), 0) });
-			Toques(new Touch(), new Touch { fingerId = 1, phase = TouchPhase.Stationary }, new Touch { fingerId = 2, phase = TouchPhase.Moved, position = new Vector2(numero(2), 0) });
+			Toques(new Touch(), new Touch(), new Touch { position = new Vector2(numero(1), 0) });
+			Toques(new Touch(), new Touch { phase = TouchPhase.Stationary }, new Touch { phase = TouchPhase.Moved, position = new Vector2(numero(2), 0) });
 			break;
 		case "tecla":
 			Simulacao.teclas.Add(Enum.Parse<KeyCode>(p[1]));

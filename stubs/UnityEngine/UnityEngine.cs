@@ -224,7 +224,6 @@ namespace UnityEngine
 
 	public class Coroutine
 	{
-		internal MonoBehaviour dono;
 		internal IEnumerator rotina;
 		internal double acorda;
 		internal int quadro;
@@ -236,7 +235,7 @@ namespace UnityEngine
 		public Coroutine StartCoroutine(string methodName) => StartCoroutine((IEnumerator)Simulacao.Chamar(this, methodName));
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
-			var c = new Coroutine { dono = this, rotina = routine };
+			var c = new Coroutine { rotina = routine };
 			Simulacao.Avancar(c);
 			return c;
 		}
@@ -441,7 +440,6 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId;
 		public Vector2 position, deltaPosition;
 		public TouchPhase phase;
 	}
@@ -475,7 +473,7 @@ namespace UnityEngine
 
 	public static class Screen
 	{
-		public static int width = 800, height = 480;
+		public static int width = 800;
 		public static int sleepTimeout = SleepTimeout.SystemSetting;
 	}
 
