@@ -214,10 +214,10 @@ public class Cena {
 				+ $", cor ao longo da vida {string.Join(" ", efeito.colorOverLifetime.color.gradient.colorKeys.Select(k => k.color + "@" + k.time.ToString(CultureInfo.InvariantCulture)))}"
 				+ FormattableString.Invariant($", raio {efeito.shape.radius}, gravidade {efeito.main.gravityModifier.constant}");
 		}
-		if (g.GetComponent<Text>() != null)
-			s += $", texto \"{g.GetComponent<Text>().text}\"";
-		if (g.GetComponent<Image>() != null)
-			s += $", imagem {g.GetComponent<Image>().sprite?.name} {g.GetComponent<Image>().color}";
+		if (g.GetComponent<Text>() is Text texto)
+			s += $", texto \"{texto.text}\"";
+		if (g.GetComponent<Image>() is Image imagem)
+			s += $", imagem {imagem.sprite?.name} {imagem.color}";
 		return s;
 	}
 
