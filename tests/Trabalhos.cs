@@ -134,6 +134,8 @@ public class Trabalhos {
 		Rodar("desfazer");
 		Assert.False(cena.raycastCamera.undoBtn.interactable);
 		Assert.True(cena.raycastCamera.redoBtn.interactable);
+		Rodar("olhar Cubo", "Remover", "pegar"); // uma ação nova depois do desfazer: o refazer antigo não vale mais
+		Assert.False(cena.raycastCamera.redoBtn.interactable);
 	}
 
 	[Fact]

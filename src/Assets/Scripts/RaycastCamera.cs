@@ -200,6 +200,7 @@ public class RaycastCamera : MonoBehaviour {
                     op.set(GerenciadorFerramentas.Ferramentas.colorir, goAtivo);
                     op.set_CorAntiga(nomeDaCorAntiga);
                     empilhar(pilhaUndo, op);
+                    pilhaRedo.Clear();
                 }
 
                 if (posicaoAntiga != goAtivo.transform.position)
@@ -209,6 +210,7 @@ public class RaycastCamera : MonoBehaviour {
                         op.set_PosicaoAntiga(posicaoAntiga);
                         op.set_RotacaoAntiga(rotacaoAntiga);
                         empilhar(pilhaUndo, op);
+                        pilhaRedo.Clear();
                 }
 				 
 			}
@@ -304,6 +306,7 @@ public class RaycastCamera : MonoBehaviour {
                         go.transform.SetParent(paiMarcador.transform, true); /* null irá setar no root */
                         op.set(GerenciadorFerramentas.Ferramentas.duplicar, go);
                         empilhar(pilhaUndo, op);
+                        pilhaRedo.Clear();
                         Segurar();
                     }
                     break;
@@ -369,6 +372,7 @@ public class RaycastCamera : MonoBehaviour {
                     {
                         op.set(GerenciadorFerramentas.Ferramentas.remover, goAtivo);
                         empilhar(pilhaUndo, op);
+                        pilhaRedo.Clear();
 						segurandoObjeto = false;
 						goAtivo.layer = 11; 
                     }
