@@ -217,6 +217,13 @@ public class Trabalhos {
 		Rodar("soltar");
 		Perto(new Vector3(1.25f, 0.1f, 0.05f), Obj("Peca1x1").transform.position);
 		Assert.Equal(2, fantasma.layer);
+		cena = new Cena(); // sem modelo não há fantasma: a peça segue à vista e o K ainda a encaixa
+		Obj("Peca1x1").GetComponent<SnapLego>().modelo = null;
+		Rodar("olhar Peca1x1", "pegar", "mover -0.353 0.103 0.05");
+		Assert.True(Obj("Peca1x1").GetComponent<Renderer>().enabled);
+		Rodar("tecla K", "soltar");
+		Perto(new Vector3(1.25f, 0.1f, 0.05f), Obj("Peca1x1").transform.position);
+		Assert.DoesNotContain("NullReferenceException", log.ToString());
 	}
 
 	[Fact]

@@ -178,10 +178,12 @@ public class SnapLego : MonoBehaviour {
 					transform.position = transform.position - (snap1.p - snap2.p);
 				}
 
+				if (fantasma != null) {
 				fantasma.transform.rotation = snapQ;
 				fantasma.transform.position = transform.position - (transform.position + (fantasma.transform.rotation * snap1Local.p) - snap2.p);
                 GetComponent<Renderer>().enabled = false;
 				fantasma.layer = 9;
+				}
 				Debug.DrawLine(snap1.p, snap2.p);
 			} else {
 				if ((fantasma != null) && (fantasma.activeSelf == true)) {
@@ -189,7 +191,7 @@ public class SnapLego : MonoBehaviour {
 				}
 				GetComponent<Renderer>().enabled = true;
 			}
-		} else if ((AtivadoAnterior == true) && (Ativado == false) && (encontrouSnap == true)) {
+		} else if ((AtivadoAnterior == true) && (Ativado == false) && (encontrouSnap == true) && (fantasma != null)) {
 			transform.position = fantasma.transform.position;
 			transform.rotation = fantasma.transform.rotation;
 		} else {
