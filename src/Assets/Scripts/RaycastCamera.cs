@@ -398,20 +398,20 @@ public class RaycastCamera : MonoBehaviour {
         }
 	}
 
-    string formatarString(string s, int i)
+    string formatarString(string s, int modo)
     {
-        int posArroba = s.IndexOf(" ");
+        int posEspaco = s.IndexOf(" ");
 
-        if (i == MODO_DE_COR)
+        if (modo == MODO_DE_COR)
         {
-            if (posArroba > 0)
-                return s.Remove(posArroba, s.Length - posArroba);
+            if (posEspaco > 0)
+                return s.Remove(posEspaco, s.Length - posEspaco);
             else return s;
         }
         else
         {
-            if (posArroba > 0)
-                return s.Remove(0, posArroba + 1);
+            if (posEspaco > 0)
+                return s.Remove(0, posEspaco + 1);
             else
                 return s;
         }
