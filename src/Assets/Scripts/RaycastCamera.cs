@@ -239,12 +239,12 @@ public class RaycastCamera : MonoBehaviour {
     {
         string inativo = string.Empty, ativo = string.Empty; 
        // Troca value como tag, pois a busca passa a ser por tag e não por tipo de objeto
-        if (modo == MODO_DE_COR)
+        if (modo == DESATIVAR_BOTOES)
         {
             inativo = "Botoes";
             ativo = "Sliders";
         }
-        else if (modo == MODO_DE_BALDE)
+        else if (modo == DESATIVAR_SLIDERS)
         {
             ativo = "Botoes";
             inativo = "Sliders";
@@ -390,7 +390,7 @@ public class RaycastCamera : MonoBehaviour {
                     {
                         EstadoDaMira = EstadosDaMira.Apontando;
                         Segurar();
-                        trocaBotoes(MODO_DE_COR);                        
+                        trocaBotoes(DESATIVAR_BOTOES);                        
                     }
                     break;
             }
