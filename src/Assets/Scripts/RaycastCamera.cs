@@ -300,7 +300,7 @@ public class RaycastCamera : MonoBehaviour {
                 case GerenciadorFerramentas.Ferramentas.duplicar:
                     if ((goAtivo.tag == "Pegavel") || (goAtivo.tag == "Particula"))
                     {
-                        GameObject go = (GameObject)Instantiate(goAtivo);
+                        GameObject go = Instantiate(goAtivo);
                         go.transform.position = goAtivo.transform.position;
                         go.transform.rotation = goAtivo.transform.rotation;
                         go.transform.SetParent(paiMarcador.transform, true); /* null irá setar no root */
