@@ -45,8 +45,7 @@ public class Particulas : MonoBehaviour {
 			startC = Color.HSVToRGB (H, 0.86f, 0.79f);
 			endC = Color.HSVToRGB (H, 0.55f, 0.54f);
 
-			ParticleSystem psys = GetComponent<ParticleSystem> ();
-			var mainModule = psys.main;
+			var mainModule = GetComponent<ParticleSystem> ().main;
 			mainModule.startColor = new ParticleSystem.MinMaxGradient (startC,endC);
 
 			break;
@@ -68,8 +67,7 @@ public class Particulas : MonoBehaviour {
 			startC = Color.HSVToRGB (H, 0.1333f, 0.5019f);
 			endC = Color.HSVToRGB (H, 1, 1);
 
-			ParticleSystem pp = GetComponent<ParticleSystem> ();
-			var mMain = pp.main;
+			var mMain = GetComponent<ParticleSystem> ().main;
 			mMain.startColor = new ParticleSystem.MinMaxGradient(startC, endC);
 				
 			break;
@@ -86,8 +84,7 @@ public class Particulas : MonoBehaviour {
 			gradientt.SetKeys (new GradientColorKey[] { new GradientColorKey (Color.white, 0.0f), new GradientColorKey (shadow, 0.181f), new GradientColorKey (Color.white, 1.0f) }, colorModule.color.gradient.alphaKeys);
 			colorModule.color = gradientt;
 
-			ParticleSystem pqp = GetComponent<ParticleSystem>();
-			var mainzz = pqp.main;
+			var mainzz = GetComponent<ParticleSystem>().main;
 			mainzz.startColor = new ParticleSystem.MinMaxGradient(Color.white, end);
 
 			break;
