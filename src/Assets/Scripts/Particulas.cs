@@ -34,9 +34,9 @@ public class Particulas : MonoBehaviour {
 
 			Color.RGBToHSV (m.color, out H, out S, out V);
 			var main = efeito.main;
-			ParticleSystem.MinMaxGradient startTT = main.startColor;
-			startTT.color = Color.HSVToRGB (H, 0.5f, 0.5f);
-			main.startColor = startTT;
+			ParticleSystem.MinMaxGradient startFire = main.startColor;
+			startFire.color = Color.HSVToRGB (H, 0.5f, 0.5f);
+			main.startColor = startFire;
 
 			break;
 		case ParticleType.Spray:
@@ -56,10 +56,10 @@ public class Particulas : MonoBehaviour {
 			} else {
 				startC = Color.HSVToRGB (H, 1.0f, 0.1686f);
 			}
-			var mainz = efeito.main;
-			ParticleSystem.MinMaxGradient startTTz = mainz.startColor;
-			startTTz.color = startC;
-			mainz.startColor = startTTz;
+			var mainSmoke = efeito.main;
+			ParticleSystem.MinMaxGradient startSmoke = mainSmoke.startColor;
+			startSmoke.color = startC;
+			mainSmoke.startColor = startSmoke;
 			break;
 
 		case ParticleType.Sparks:
@@ -67,8 +67,8 @@ public class Particulas : MonoBehaviour {
 			startC = Color.HSVToRGB (H, 0.1333f, 0.5019f);
 			endC = Color.HSVToRGB (H, 1, 1);
 
-			var mMain = GetComponent<ParticleSystem> ().main;
-			mMain.startColor = new ParticleSystem.MinMaxGradient(startC, endC);
+			var mainSparks = GetComponent<ParticleSystem> ().main;
+			mainSparks.startColor = new ParticleSystem.MinMaxGradient(startC, endC);
 				
 			break;
 
@@ -80,12 +80,12 @@ public class Particulas : MonoBehaviour {
 
 			Color.RGBToHSV (end, out H, out S, out V);
 
-			Gradient gradientt = new Gradient ();
-			gradientt.SetKeys (new GradientColorKey[] { new GradientColorKey (Color.white, 0.0f), new GradientColorKey (shadow, 0.181f), new GradientColorKey (Color.white, 1.0f) }, colorModule.color.gradient.alphaKeys);
-			colorModule.color = gradientt;
+			Gradient gradientFlare = new Gradient ();
+			gradientFlare.SetKeys (new GradientColorKey[] { new GradientColorKey (Color.white, 0.0f), new GradientColorKey (shadow, 0.181f), new GradientColorKey (Color.white, 1.0f) }, colorModule.color.gradient.alphaKeys);
+			colorModule.color = gradientFlare;
 
-			var mainzz = GetComponent<ParticleSystem>().main;
-			mainzz.startColor = new ParticleSystem.MinMaxGradient(Color.white, end);
+			var mainFlare = GetComponent<ParticleSystem>().main;
+			mainFlare.startColor = new ParticleSystem.MinMaxGradient(Color.white, end);
 
 			break;
 
@@ -98,10 +98,10 @@ public class Particulas : MonoBehaviour {
 			} else {
 				startC = Color.HSVToRGB (H, 0.7294f, 1f);
 			}
-			var mainzzz = efeito.main;
-			ParticleSystem.MinMaxGradient startTTzz = mainzzz.startColor;
-			startTTzz.color = startC;
-			mainzzz.startColor = startTTzz;
+			var mainSteam = efeito.main;
+			ParticleSystem.MinMaxGradient startSteam = mainSteam.startColor;
+			startSteam.color = startC;
+			mainSteam.startColor = startSteam;
 			break;
 		}
 	}
