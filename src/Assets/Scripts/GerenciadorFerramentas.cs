@@ -9,7 +9,7 @@ public class GerenciadorFerramentas : MonoBehaviour {
 	// Chamado pelos botões Colorir, Remover e Duplicar; apertar de novo a ferramenta escolhida volta para nenhum
 	public void SelecionarFerramenta(string nomeDoBotao)
 	{
-		Ferramentas f = (Ferramentas)Enum.Parse(typeof(Ferramentas), nomeDoBotao.ToLower());
+		Ferramentas f = Enum.Parse<Ferramentas>(nomeDoBotao.ToLower());
 		ferramentaAtual = (ferramentaAtual == f) ? Ferramentas.nenhum : f;
 	}
 }
