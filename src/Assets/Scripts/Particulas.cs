@@ -45,7 +45,7 @@ public class Particulas : MonoBehaviour {
 			startC = Color.HSVToRGB (H, 0.86f, 0.79f);
 			endC = Color.HSVToRGB (H, 0.55f, 0.54f);
 
-			var mainModule = GetComponent<ParticleSystem> ().main;
+			var mainModule = efeito.main;
 			mainModule.startColor = new ParticleSystem.MinMaxGradient (startC,endC);
 
 			break;
@@ -67,7 +67,7 @@ public class Particulas : MonoBehaviour {
 			startC = Color.HSVToRGB (H, 0.1333f, 0.5019f);
 			endC = Color.HSVToRGB (H, 1, 1);
 
-			var mainSparks = GetComponent<ParticleSystem> ().main;
+			var mainSparks = efeito.main;
 			mainSparks.startColor = new ParticleSystem.MinMaxGradient(startC, endC);
 				
 			break;
@@ -84,7 +84,7 @@ public class Particulas : MonoBehaviour {
 			gradientFlare.SetKeys (new GradientColorKey[] { new GradientColorKey (Color.white, 0.0f), new GradientColorKey (shadow, 0.181f), new GradientColorKey (Color.white, 1.0f) }, colorModule.color.gradient.alphaKeys);
 			colorModule.color = gradientFlare;
 
-			var mainFlare = GetComponent<ParticleSystem>().main;
+			var mainFlare = efeito.main;
 			mainFlare.startColor = new ParticleSystem.MinMaxGradient(Color.white, end);
 
 			break;
